@@ -13,7 +13,8 @@ public static class Program {
 		while (Engine.running && (line = Console.ReadLine()) != null) Play(line);
 	}
 
-	public static void Start(string scene) {
+	// the scenes, under the names that the scripts load
+	static Program() {
 		Engine.Register("boot", () => {
 			GameObject music = new GameObject("Music");
 			music.AddComponent<AudioSource>();
@@ -28,8 +29,9 @@ public static class Program {
 		Engine.Register("menu", () => new GameObject("Menu").AddComponent<menuScript>());
 		Engine.Register("mobile-game", () => Game(true));
 		Engine.Register("game", () => Game(false));
-		Engine.Start(scene);
 	}
+
+	public static void Start(string scene) => Engine.Start(scene);
 
 	// mouse X Y, click, key K, press NAME: then one frame; wait N: N frames; show
 	public static void Play(string line) {
