@@ -185,6 +185,7 @@ public class GameTests {
 		var materials = new Dictionary<powerupController.PowerType, string> { [laser] = "Laser", [life] = "Player", [three] = "Three" };
 		Assert.Equal(materials[power.powerType], dropped.GetComponent<Renderer>().material.name);
 		Assert.True(dropped.position.y < y && dropped.eulerAngles.y > 0);
+		Object.Destroy(dropped.gameObject);
 		int lives = ScoreScript.Lives;
 		GameObject prefab = Named("Brick")[0].GetComponent<blockScript>().powerup;
 		foreach ((int x, powerupController.PowerType type) in new[] { (0, laser), (0, life), (0, three), (15, life) }) {
