@@ -203,6 +203,7 @@ public class gameManager : MonoBehaviour {
 
 			player = GameObject.FindGameObjectWithTag("Player");
 			ball = GameObject.FindGameObjectWithTag("Ball");
+			if (ball == null) break; // all balls are lost
 			//make velocity zero				  
 			ball.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
 			vector3 = ball.transform.position;

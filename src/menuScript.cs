@@ -30,10 +30,10 @@ public class menuScript : MonoBehaviour {
 				Application.LoadLevel("game");
 				
 			}
-			if (hiScoreRect.Contains(Input.mousePosition)) {
+			if (new Rect(hiScoreRect.x*widthRatio, hiScoreRect.y*heightRatio, hiScoreRect.width*widthRatio, hiScoreRect.height*heightRatio).Contains(Input.mousePosition)) {
 			
 			}
-			if (exitRect.Contains(Input.mousePosition)) {
+			if (new Rect(exitRect.x*widthRatio, exitRect.y*heightRatio, exitRect.width*widthRatio, exitRect.height*heightRatio).Contains(Input.mousePosition)) {
 				Application.Quit();
 				
 			}

@@ -57,6 +57,14 @@ public class GameTests {
 		Program.Start("menu");
 		Run("mouse 500 280", "click");
 		Assert.False(Engine.running);
+		(Screen.width, Screen.height) = (2048, 1536);
+		try {
+			Program.Start("menu");
+			Run("mouse 1000 560", "click");
+			Assert.False(Engine.running);
+		} finally {
+			(Screen.width, Screen.height) = (1024, 768);
+		}
 	}
 
 	[Fact]
@@ -105,8 +113,12 @@ public class GameTests {
 		Run("wait 20");
 		Assert.Equal(Of("Player").position.y + 0.81f, GameObject.FindGameObjectWithTag("Ball").transform.position.y, 3);
 		ScoreScript.Lives = 1;
+		TextWriter stderr = System.Console.Error, errors = new StringWriter();
+		System.Console.SetError(errors);
 		Run("click", "mouse 24 0", "wait 250");
+		System.Console.SetError(stderr);
 		Assert.Equal(gameManager.GameStates.gameOver, Manager.gameState);
+		Assert.Equal("", errors.ToString());
 		Run("press Menu", "wait 1");
 		Assert.NotNull(GameObject.Find("Start"));
 	}
