@@ -73,9 +73,9 @@ public class mobile_playerController : MonoBehaviour {
 				
 				GetComponent<AudioSource>().PlayOneShot(pew);
 				
-				GameObject bulletLeft = Instantiate(bullet, leftShootPos.transform.position, Quaternion.identity) as GameObject;
+				GameObject bulletLeft = Instantiate(bullet, leftShootPos.transform.position, Quaternion.identity);
 				
-				GameObject bulletRight = Instantiate(bullet, rightShootPos.transform.position, Quaternion.identity) as GameObject;
+				GameObject bulletRight = Instantiate(bullet, rightShootPos.transform.position, Quaternion.identity);
 				
 				bulletLeft.GetComponent<Rigidbody>().velocity = new Vector3(0, 20, 0);
 				bulletRight.GetComponent<Rigidbody>().velocity = new Vector3(0, 20, 0);

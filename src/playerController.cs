@@ -69,9 +69,9 @@ public class playerController : MonoBehaviour {
 		if (powerup == Powerups.laser && Input.GetMouseButtonUp(0)) {
 			GetComponent<AudioSource>().PlayOneShot(pew);
 			
-			GameObject bulletLeft = Instantiate(bullet, leftShootPos.transform.position, Quaternion.identity) as GameObject;
+			GameObject bulletLeft = Instantiate(bullet, leftShootPos.transform.position, Quaternion.identity);
 			
-			GameObject bulletRight = Instantiate(bullet, rightShootPos.transform.position, Quaternion.identity) as GameObject;
+			GameObject bulletRight = Instantiate(bullet, rightShootPos.transform.position, Quaternion.identity);
 			
 			bulletLeft.GetComponent<Rigidbody>().velocity = new Vector3(0, 20, 0);
 			bulletRight.GetComponent<Rigidbody>().velocity = new Vector3(0, 20, 0);
