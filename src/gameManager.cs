@@ -315,7 +315,7 @@ public class gameManager : MonoBehaviour {
 		{
 			int yPos = 17;
 			
-			string customerLevel = Resources.Load<TextAsset>("level" + level + "").text;
+			string customerLevel = Resources.Load<TextAsset>("level" + level).text;
 			Debug.Log("text===>>>>>>>>>>>"+customerLevel);
 			//batch generation
 			StringReader theReader = new StringReader(customerLevel);

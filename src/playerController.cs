@@ -77,10 +77,6 @@ public class playerController : MonoBehaviour {
 			bulletRight.GetComponent<Rigidbody>().velocity = new Vector3(0, 20, 0);
 		}
 
-		Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
-		Vector3 position1 = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height, 0));
-	
-
 		pos.x = Mathf.Clamp(pos.x, -clampValue, clampValue); 
 		
 		transform.position = pos;
