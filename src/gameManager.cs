@@ -315,10 +315,10 @@ public class gameManager : MonoBehaviour {
 		{
 			int yPos = 17;
 			
-			string customerLevel = Resources.Load<TextAsset>("level" + level).text;
-			Debug.Log("text===>>>>>>>>>>>"+customerLevel);
+			string levelText = Resources.Load<TextAsset>("level" + level).text;
+			Debug.Log("text===>>>>>>>>>>>"+levelText);
 			//batch generation
-			StringReader theReader = new StringReader(customerLevel);
+			StringReader theReader = new StringReader(levelText);
 			
 			
 			using (theReader)
