@@ -115,8 +115,11 @@ public class GameTests {
 		ScoreScript.Lives = 1;
 		TextWriter stderr = System.Console.Error, errors = new StringWriter();
 		System.Console.SetError(errors);
-		Run("click", "mouse 24 0", "wait 250");
-		System.Console.SetError(stderr);
+		try {
+			Run("click", "mouse 24 0", "wait 250");
+		} finally {
+			System.Console.SetError(stderr);
+		}
 		Assert.Equal(gameManager.GameStates.gameOver, Manager.gameState);
 		Assert.Equal("", errors.ToString());
 		Run("press Menu", "wait 1");
